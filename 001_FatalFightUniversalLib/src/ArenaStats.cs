@@ -1,0 +1,13 @@
+namespace FatalFightUniversalLib {
+    public enum ArenaStats {
+        Time,
+        MaxMultiplier,
+        Kills,
+        WeaponKills,
+        CriticalKills,
+        SubbossKills,
+        PropDestroyed,
+        SkillsUsed,
+        CombosUsed,
+    }
+}

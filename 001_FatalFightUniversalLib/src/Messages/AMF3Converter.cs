@@ -1,0 +1,4 @@
+namespace FatalFightUniversalLib.Messages {
+    public class AMF3Converter<T> where T : AbstractMessage {
+    }
+}

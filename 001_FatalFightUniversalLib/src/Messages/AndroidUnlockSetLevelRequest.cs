@@ -1,0 +1,11 @@
+using System;
+
+namespace FatalFightUniversalLib.Messages
+{
+	[AMF3Rename("CSRequestSetLevelRequest")]
+	[AmfMessage]
+	[Serializable]
+	public class AndroidUnlockSetLevelRequest : AndroidOpenYearCharacterRequest
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace FatalFightUniversalLib.Messages
+{
+	 [AMF3Rename("CSAndroidUnlockSetLevelResponse")]
+	 [AmfMessage]
+	 [Serializable]
+	 public class AndroidUnlockSetLevelResponse : AndroidOpenYearCharacterResponse 
+	 {
+	 }
+}

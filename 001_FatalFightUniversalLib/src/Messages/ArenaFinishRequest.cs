@@ -1,0 +1,10 @@
+using System;
+
+namespace FatalFightUniversalLib.Messages
+{
+	[AmfMessage]
+	[Serializable]
+	public class ArenaFinishRequest : ModifyProgressRequest
+	{
+	}
+}

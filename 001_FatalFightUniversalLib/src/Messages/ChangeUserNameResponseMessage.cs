@@ -1,0 +1,11 @@
+using System;
+
+namespace FatalFightUniversalLib.Messages
+{
+	[AmfMessage]
+	[Serializable]
+	public class ChangeUserNameResponseMessage : ChangeUserNameMessage{
+
+		public bool Agree{get;set;}
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace FatalFightUniversalLib.Messages
+{
+	[AmfMessage]
+	[Serializable]
+	public class FacebookCanInviteMessage : AbstractMessage
+	{
+		public string PlatformId { get; set; }
+	}
+}

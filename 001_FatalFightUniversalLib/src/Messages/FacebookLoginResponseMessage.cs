@@ -1,0 +1,11 @@
+using System;
+
+namespace FatalFightUniversalLib.Messages
+{
+	[AmfMessage]
+    [Serializable]
+	public class FacebookLoginResponseMessage : FacebookLoginMessage
+	{
+		public bool IsRegistered { get; set; }
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace FatalFightUniversalLib.Messages
+{
+    [AmfMessage]
+    [Serializable]
+    public class FinishRegistrationMessage : AbstractMessage
+    {
+        public IdentityKeyProof KeyProof { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace FatalFightUniversalLib.Messages
+{
+    [AmfMessage]
+    [Serializable]
+    public class NegotiationOpenMessage : AbstractMessage
+    {
+        public string DaviePublicHex { get; set; }
+    }
+}

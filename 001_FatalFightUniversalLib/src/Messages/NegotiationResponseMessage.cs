@@ -1,0 +1,11 @@
+using System;
+
+namespace FatalFightUniversalLib.Messages
+{
+    [AmfMessage]
+    [Serializable]
+    public class NegotiationResponseMessage : AbstractMessage
+    {
+        public string DavieySecretSha256Hex { get; set; }
+    }
+}

@@ -1,0 +1,64 @@
+using System.Security.Cryptography;
+using System.Text;
+using FatalFightUniversalLib;
+using FatalFightUniversalLib.Messages;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Serialization;
+using UnityEngine;
+
+internal static class AbstractMessageUtility
+{
+    private static JsonSerializerSettings _settings = new JsonSerializerSettings()
+    {
+        TypeNameHandling = TypeNameHandling.All,
+        Error = JsonErrorHandler,
+        Converters = new JsonConverter[] { new JavaScriptDateTimeConverter() }
+    };
+
+    public static AbstractMessage Deserialize(byte[] encData)
+    {
+        if (encData.Length == 0)
+        {
+            LogError("Trying to deserialize message with zero length");
+            return null;
+        }
+
+        try
+        {
+            var decData = AesEncryptor.DecryptBytes(encData, "");
+            var uncompressedData = Utils.DecompressGzip(decData);
+            var json = Encoding.Unicode.GetString(uncompressedData);
+            var m = JsonConvert.DeserializeObject(json, typeof(AbstractMessage), _settings) as AbstractMessage;
+
+            return m;
+        }
+        catch (CryptographicException e)
+        {
+            LogError(e.ToString());
+            return null;
+        }
+    }
+
+    public static byte[] Serialize(this AbstractMessage message)
+    {
+        string json = JsonConvert.SerializeObject(message, Newtonsoft.Json.Formatting.None, _settings);
+        byte[] data = Encoding.Unicode.GetBytes(json);
+        byte[] compressedData = Utils.CompressGzip(data);
+        byte[] encryptedData = AesEncryptor.EncryptBytes(compressedData, "YOUR_SECRET_KEY");
+
+        return encryptedData;
+    }
+
+    private static void JsonErrorHandler(
+        object sender, ErrorEventArgs errorEventArgs)
+    {
+        LogError("Json error in AbstractMessageUtility: " + errorEventArgs.ErrorContext.Error);
+        errorEventArgs.ErrorContext.Handled = true;
+    }
+
+    private static void LogError(string error)
+    {
+        Debug.LogError(error);
+    }
+}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
@@ -21,8 +22,8 @@ namespace FatalFightUniversalLib
         [NonSerialized]
         public Dictionary<ArenaType, List<LeaderboardPlayerData>> LeaderbordNearer = new Dictionary<ArenaType, List<LeaderboardPlayerData>>();
         /// <summary>
-        /// Backing lists for serialization. GetObjectData writes these lists as they are, so
-        /// whoever sends the message must fill them to match My and LeaderbordNearer.
+        /// Backing lists for serialization. GetObjectData fills them from My and LeaderbordNearer
+        /// before it writes them.
         /// </summary>
         List<KeyValuePair<ArenaType, LeaderboardPlayerData>> kvpMy = new List<KeyValuePair<ArenaType, LeaderboardPlayerData>>();
         List<KeyValuePair<ArenaType, List<LeaderboardPlayerData>>> kvpLeaderbordNearer = new List<KeyValuePair<ArenaType, List<LeaderboardPlayerData>>>();
@@ -49,6 +50,8 @@ namespace FatalFightUniversalLib
 
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
+            kvpMy = My.ToList();
+            kvpLeaderbordNearer = LeaderbordNearer.ToList();
             info.AddValue("kvpMy", this.kvpMy);
             info.AddValue("kvpLeaderbordNearer", this.kvpLeaderbordNearer);
         }

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using FatalFightUniversalLib.Messages;
+using UniversalLib;
 
 namespace FatalFightUniversalLib {
     public class RpcProcessor {

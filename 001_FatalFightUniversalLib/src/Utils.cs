@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Xml.Serialization;
@@ -14,14 +15,14 @@ namespace FatalFightUniversalLib
             StringReader stringReader = null;
             try
             {
-                XmlSerializer serializer = new XmlSerializer(typeof(T));
+                var serializer = new DataContractSerializer(typeof(T));
                 stringReader = new StringReader(xml);
                 using (var reader = new System.Xml.XmlTextReader(stringReader))
                 {
                     stringReader = null; // Will be disposed by reader
                     reader.DtdProcessing = System.Xml.DtdProcessing.Ignore;
                     reader.XmlResolver = null;
-                    return (T)serializer.Deserialize(reader);
+                    return (T)serializer.ReadObject(reader);
                 }
             }
             finally
@@ -35,11 +36,12 @@ namespace FatalFightUniversalLib
 
         public static string SerializeXml<T>(T data)
         {
-            XmlSerializer serializer = new XmlSerializer(typeof(T));
+            var serializer = new DataContractSerializer(typeof(T));
 
             using (var writer = new Utf8StringWriter())
             {
-                serializer.Serialize(writer, data);
+                using (var xmlWriter = System.Xml.XmlWriter.Create(writer))
+                    serializer.WriteObject(xmlWriter, data);
                 return writer.ToString();
             }
         }

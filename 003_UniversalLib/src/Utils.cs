@@ -1,6 +1,7 @@
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Text;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Core;
@@ -31,7 +32,7 @@ namespace UniversalLib
 			StringReader stringReader = null;
 			try
 			{
-				var ser = new XmlSerializer(typeof(T));
+				var ser = new DataContractSerializer(typeof(T));
 				stringReader = new StringReader(xml);
 				using (var xmlReader = new XmlTextReader(stringReader))
 				{
@@ -41,7 +42,7 @@ namespace UniversalLib
 					// A null resolver stops external entities and DTDs from being fetched while
 					// parsing.
 					xmlReader.XmlResolver = null;
-					return (T)ser.Deserialize(xmlReader);
+					return (T)ser.ReadObject(xmlReader);
 				}
 			}
 			finally
@@ -53,10 +54,11 @@ namespace UniversalLib
 
 		public static string SerializeXml<T>(T data)
 		{
-			var ser = new XmlSerializer(typeof(T));
+			var ser = new DataContractSerializer(typeof(T));
 			using (var stringWriter = new Utf8StringWriter())                               
 			{
-				ser.Serialize(stringWriter, data);
+				using (var xmlWriter = XmlWriter.Create(stringWriter))
+					ser.WriteObject(xmlWriter, data);
 				return stringWriter.ToString();
 			}
 		}

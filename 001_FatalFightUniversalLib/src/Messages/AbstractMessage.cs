@@ -2,6 +2,7 @@ using System;
 
 namespace FatalFightUniversalLib.Messages
 {
+    [AmfMessage]
     [Serializable]
     public abstract class AbstractMessage
     {

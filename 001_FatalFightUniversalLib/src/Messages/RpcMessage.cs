@@ -7,9 +7,11 @@ namespace FatalFightUniversalLib.Messages
     /// Batch of remote calls and their responses. Responses are matched to calls by CallId, so
     /// callers must keep the ids unique within one exchange.
     /// </summary>
+    [AmfMessage]
     [Serializable]
     public class RpcMessage : AbstractMessage
     {
+        [AmfMessage]
         [Serializable]
         public struct RpcCall
         {
@@ -29,6 +31,7 @@ namespace FatalFightUniversalLib.Messages
             }
         }
 
+        [AmfMessage]
         [Serializable]
         public struct RpcResponse
         {
@@ -42,7 +45,9 @@ namespace FatalFightUniversalLib.Messages
             }
         }
 
+        //call
         public List<RpcCall> RpcCalls = new List<RpcCall>();
+        //responce
         public List<RpcResponse> RpcResponses = new List<RpcResponse>();
 
         /// <summary>

@@ -1,0 +1,9 @@
+using System;
+
+namespace FatalFightUniversalLib.Messages
+{
+    [Serializable]
+    public class LoginProof
+    {
+    }
+}

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using FatalFightUniversalLib;
+using FatalFightUniversalLib.Messages;
 using ICSharpCode.SharpZipLib.GZip;
+using UnityEngine;
 
 // Library 001: a player's progress saved to XML and loaded back.
 var progress = new PlayerProgress("example-player");
@@ -30,3 +32,18 @@ using (var reader = new StreamReader(new GZipInputStream(new MemoryStream(Conver
 var levels = new List<string> { "level_10", "level_2", "level_1" };
 levels.Sort(new UniversalLib.AlphanumComparator());
 Console.WriteLine("levels: " + string.Join(", ", levels));
+
+// Game scripts (002), with this program in the engine's place.
+var message = new StartLoginMessage { UserName = "example-player", PlatformId = "gp-42", DevicePlatform = AbstractMessage.Platform.Android };
+var packed = message.Serialize();
+var unpacked = (StartLoginMessage)AbstractMessageUtility.Deserialize(packed);
+Console.WriteLine($"message codec: {packed.Length} encrypted bytes -> {unpacked.GetType().Name} {unpacked.UserName}/{unpacked.PlatformId}/{unpacked.DevicePlatform}");
+
+var secret = Encryptor.Encrypt("stamina=5;gold=30", "device-key");
+Console.WriteLine($"encryptor: {secret} -> {Encryptor.Decrypt(secret, "device-key")}");
+
+var quad = new Mesh { vertices = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 1, 0) }, subMeshCount = 1 };
+quad.SetTriangles(new[] { 0, 1, 2 }, 0);
+Mesh blurCopy = null;
+MotionBlurMeshUtility.CopyMesh(quad, ref blurCopy);
+Console.WriteLine($"mesh copy: {blurCopy.vertices.Length} vertices, triangles {string.Join(",", blurCopy.GetTriangles(0))}");

@@ -26,7 +26,7 @@ internal static class AbstractMessageUtility
 
         try
         {
-            var decData = AesEncryptor.DecryptBytes(encData, "");
+            var decData = AesEncryptor.DecryptBytes(encData, "YOUR_SECRET_KEY");
             var uncompressedData = Utils.DecompressGzip(decData);
             var json = Encoding.Unicode.GetString(uncompressedData);
             var m = JsonConvert.DeserializeObject(json, typeof(AbstractMessage), _settings) as AbstractMessage;

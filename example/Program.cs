@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using FatalFightUniversalLib;
 using FatalFightUniversalLib.Messages;
@@ -47,3 +51,66 @@ quad.SetTriangles(new[] { 0, 1, 2 }, 0);
 Mesh blurCopy = null;
 MotionBlurMeshUtility.CopyMesh(quad, ref blurCopy);
 Console.WriteLine($"mesh copy: {blurCopy.vertices.Length} vertices, triangles {string.Join(",", blurCopy.GetTriangles(0))}");
+
+// A short session of the XML-RPC client against the game-server stand-in, started here as its own process.
+var portFinder = new TcpListener(IPAddress.Loopback, 0);
+portFinder.Start();
+var port = ((IPEndPoint)portFinder.LocalEndpoint).Port;
+portFinder.Stop();
+using (var server = Process.Start("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "GameServer.dll")}\" {port}"))
+{
+    try
+    {
+        Environment.SetEnvironmentVariable("FATALFIGHT_SERVER_HOST", $"http://127.0.0.1:{port}/");
+        for (var tries = 0; !IsListening(port) && tries < 100; tries++)
+            System.Threading.Thread.Sleep(100);
+        RunClientSession();
+    }
+    finally
+    {
+        server.Kill();
+        server.WaitForExit();
+    }
+}
+
+static bool IsListening(int port)
+{
+    try
+    {
+        using (new TcpClient("127.0.0.1", port))
+            return true;
+    }
+    catch (SocketException)
+    {
+        return false;
+    }
+}
+
+static void RunClientSession()
+{
+    IXmlRpcResponse Send(IXmlRpcRequest request, Func<IXmlRpcResponse, string> describe)
+    {
+        IXmlRpcResponse response = null;
+        XmlRpcHandler.SendRequest(request, info =>
+        {
+            response = info.Response;
+            Console.WriteLine($"xml-rpc {request.RequestType}: " + (info.NoErrors ? describe(info.Response) : "error " + (info.ErrorMessage ?? info.Response.Error)));
+        });
+        return response;
+    }
+    var player = SocialNetworkManager.InternalSocialNetworkController.CurrentPlayer;
+    player.SocialNetworkId = "example-device";
+    var lookup = new GetUserIdIGRequest { InternalUserId = player.SocialNetworkId };
+    Send(lookup, r => "user id " + ((GetUserIdIGResponse)r).UserId).Execute(lookup);
+    var userId = player.InternalNetworkId;
+    Send(new SetUserIdGPRequest { UserId = userId, SocialNetworkId = "gp-example" }, r => "linked gp-example");
+    Send(new GetUserIdGPRequest { GooglePlayUserId = "gp-example" }, r => "gp-example is user " + ((GetUserIdGPResponse)r).UserId);
+    Send(new GetUserIdFBRequest { FacebookUserId = "fb-unknown" }, r => "found");
+    Send(new SetProgressRequest { UserId = userId, Score = 450, LastLevelId = 5, Lives = 2 }, r => "saved");
+    Send(new GetProgressRequest { UserId = userId }, r => { var p = (GetProgressResponse)r; return $"score {p.Score}, last level {p.LastLevelId}, lives {p.Lives}, keys {p.Keys}"; });
+    Send(new SetLevelProgressRequest { UserId = userId, LevelId = 5, LevelScore = 90 }, r => "saved");
+    Send(new GetLevelProgressRequest { UserId = userId, LevelId = 5 }, r => "level 5 score " + ((GetLevelProgressResponse)r).LevelScore);
+    var friendId = ((GetUserIdIGResponse)Send(new GetUserIdIGRequest { InternalUserId = "example-friend" }, r => "friend is user " + ((GetUserIdIGResponse)r).UserId)).UserId;
+    Send(new SendGiftRequest { SenderId = userId, ReceiverId = friendId, Gift = Gift.GiftType.Live }, r => "sent a live to the friend");
+    Send(new GetGiftsRequest { UserId = friendId }, r => "friend has " + ((GetGiftsResponse)r).Gifts.Count() + " gift(s) waiting");
+}

@@ -55,7 +55,7 @@ public static class XmlRpcHandler
 	
 	public static string ServerHost
 	{
-		get { return "http://game-server.example/"; }
+		get { return Environment.GetEnvironmentVariable("FATALFIGHT_SERVER_HOST") ?? "http://game-server.example/"; }
 	}
 
 

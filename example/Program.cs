@@ -52,6 +52,13 @@ Mesh blurCopy = null;
 MotionBlurMeshUtility.CopyMesh(quad, ref blurCopy);
 Console.WriteLine($"mesh copy: {blurCopy.vertices.Length} vertices, triangles {string.Join(",", blurCopy.GetTriangles(0))}");
 
+// Billing through the store stand-in, which answers unpaid.
+BillingController.Instance.TryInitPlatformBillingController(ok =>
+    Console.WriteLine($"billing: initialised {ok}, {GoogleIAB.QueriedProductIds.Length} products queried, complete purchases: {BillingController.Instance.HasCompletePurchases}"));
+var store = new AndroidBillingController();
+store.Init(ok => store.PurchaseProduct(ProductType.RemoveAds, result =>
+    Console.WriteLine($"billing: buying RemoveAds -> {result.PurchaseResult}")));
+
 // A short session of the XML-RPC client against the game-server stand-in, started here as its own process.
 var portFinder = new TcpListener(IPAddress.Loopback, 0);
 portFinder.Start();

@@ -256,19 +256,19 @@ public class AndroidBillingController : IPlatformBillingController
     {
         switch (productType)
         {
-            case ProductType.LiveSmall:
+            case ProductType.LivePack1:
                 return "android.fatal_fight.live_pack_1_managed";
-            case ProductType.LiveMedium:
+            case ProductType.LivePack2:
                 return "android.fatal_fight.live_pack_2_managed";
-            case ProductType.LiveLarge:
+            case ProductType.LivePack3:
                 return "android.fatal_fight.live_pack_3_managed";
-            case ProductType.Live4:
+            case ProductType.LivePack4:
                 return "android.fatal_fight.live_pack_4_managed";
-            case ProductType.PassGate:
+            case ProductType.PassTheGate:
                 return "android.fatal_fight.pass_gate";
-            case ProductType.SkillSlot1:
+            case ProductType.SkillSlot4:
                 return "android.fatal_fight.skill_slot_4_managed";
-            case ProductType.SkillSlot2:
+            case ProductType.SkillSlot5:
                 return "android.fatal_fight.skill_slot_5_managed";
             case ProductType.Gate1:
                 return "android.fatal_fight.gate1";
@@ -278,57 +278,57 @@ public class AndroidBillingController : IPlatformBillingController
                 return "android.fatal_fight.gate3";
             case ProductType.Gate4:
                 return "android.fatal_fight.gate4";
-            case ProductType.DonateSmall:
+            case ProductType.Donate1:
                 return "android.fatal_fight.donate_1_managed";
-            case ProductType.DonateMedium:
+            case ProductType.Donate2:
                 return "android.fatal_fight.donate_2_managed";
-            case ProductType.DonateLarge:
+            case ProductType.Donate3:
                 return "android.fatal_fight.donate_3_managed";
             case ProductType.Donate4:
                 return "android.fatal_fight.donate_4_managed";
             case ProductType.Donate5:
                 return "android.fatal_fight.donate_5_managed";
-            case ProductType.Skill_FrostRayAD:
+            case ProductType.SkillFrostRay:
                 return "android.fatal_fight.skill_frost_ray";
-            case ProductType.Skill_HeavenlySwordAD:
+            case ProductType.SkillHeavenlySword:
                 return "android.fatal_fight.skill_heavenly_sword";
-            case ProductType.Skill_InternalReservesAD:
+            case ProductType.SkillInternalReserves:
                 return "android.fatal_fight.skill_internal_reserves";
-            case ProductType.Skill_KiStrikesAD:
+            case ProductType.SkillKiStrikes:
                 return "android.fatal_fight.skill_ki_strikes";
-            case ProductType.Skill_LesserDeflectionAD:
+            case ProductType.SkillLesserDeflection:
                 return "android.fatal_fight.skill_lesser_deflection";
-            case ProductType.Skill_RangedMasteryAD:
+            case ProductType.SkillRangedMastery:
                 return "android.fatal_fight.skill_ranged_mastery";
-            case ProductType.Skill_WeaknessAD:
+            case ProductType.SkillWeakness:
                 return "android.fatal_fight.skill_weakness";
-            case ProductType.Skill_WeaponMasteryAD:
+            case ProductType.SkillWeaponMastery:
                 return "android.fatal_fight.skill_weapon_mastery";
-            case ProductType.Skill_WingsOfThePhoenixAD:
+            case ProductType.SkillWingsOfThePhoenix:
                 return "android.fatal_fight.skill_wings_of_the_phoenix";
-            case ProductType.Skill_WinterChillAD:
+            case ProductType.SkillWinterChill:
                 return "android.fatal_fight.skill_winter_chill";
-            case ProductType.Skill_TornadoAD:
+            case ProductType.SkillTornado:
                 return "android.fatal_fight.skill_tornado";
-            case ProductType.Skill_EarthQuakeAD:
+            case ProductType.SkillEarthQuake:
                 return "android.fatal_fight.skill_earth_quake";
             case ProductType.RemoveAds:
                 return "android.fatal_fight.remove_ads";
-            case ProductType.GoldPackSmall:
+            case ProductType.GoldPack1:
                 return "android.fatal_fight.gold_pack1";
-            case ProductType.GoldPackMedium:
+            case ProductType.GoldPack2:
                 return "android.fatal_fight.gold_pack2";
-            case ProductType.GoldPackLarge:
+            case ProductType.GoldPack3:
                 return "android.fatal_fight.gold_pack3";
             case ProductType.GoldPack4:
                 return "android.fatal_fight.gold_pack4";
             case ProductType.GoldPack5:
                 return "android.fatal_fight.gold_pack5";
-            case ProductType.SilverPackSmall:
+            case ProductType.SilverPack1:
                 return "android.fatal_fight.silver_pack1";
-            case ProductType.SilverPackMedium:
+            case ProductType.SilverPack2:
                 return "android.fatal_fight.silver_pack2";
-            case ProductType.SilverPackLarge:
+            case ProductType.SilverPack3:
                 return "android.fatal_fight.silver_pack3";
             case ProductType.SilverPack4:
                 return "android.fatal_fight.silver_pack4";
@@ -344,19 +344,19 @@ public class AndroidBillingController : IPlatformBillingController
         switch (productType)
         {
             case "android.fatal_fight.live_pack_1_managed":
-                return ProductType.LiveSmall;
+                return ProductType.LivePack1;
             case "android.fatal_fight.live_pack_2_managed":
-                return ProductType.LiveMedium;
+                return ProductType.LivePack2;
             case "android.fatal_fight.live_pack_3_managed":
-                return ProductType.LiveLarge;
+                return ProductType.LivePack3;
             case "android.fatal_fight.live_pack_4_managed":
-                return ProductType.Live4;
+                return ProductType.LivePack4;
             case "android.fatal_fight.pass_gate":
-                return ProductType.PassGate;
+                return ProductType.PassTheGate;
             case "android.fatal_fight.skill_slot_4_managed":
-                return ProductType.SkillSlot1;
+                return ProductType.SkillSlot4;
             case "android.fatal_fight.skill_slot_5_managed":
-                return ProductType.SkillSlot2;
+                return ProductType.SkillSlot5;
             case "android.fatal_fight.gate1":
                 return ProductType.Gate1;
             case "android.fatal_fight.gate2":
@@ -366,59 +366,59 @@ public class AndroidBillingController : IPlatformBillingController
             case "android.fatal_fight.gate4":
                 return ProductType.Gate4;
             case "android.fatal_fight.donate_1_managed":
-                return ProductType.DonateSmall;
+                return ProductType.Donate1;
             case "android.fatal_fight.donate_2_managed":
-                return ProductType.DonateMedium;
+                return ProductType.Donate2;
             case "android.fatal_fight.donate_3_managed":
-                return ProductType.DonateLarge;
+                return ProductType.Donate3;
             case "android.fatal_fight.donate_4_managed":
                 return ProductType.Donate4;
             case "android.fatal_fight.donate_5_managed":
                 return ProductType.Donate5;
             case "android.fatal_fight.skill_frost_ray":
-                return ProductType.Skill_FrostRayAD;
+                return ProductType.SkillFrostRay;
             case "android.fatal_fight.skill_heavenly_sword":
-                return ProductType.Skill_HeavenlySwordAD;
+                return ProductType.SkillHeavenlySword;
             case "android.fatal_fight.skill_internal_reserves":
-                return ProductType.Skill_InternalReservesAD;
+                return ProductType.SkillInternalReserves;
             case "android.fatal_fight.skill_ki_strikes":
-                return ProductType.Skill_KiStrikesAD;
+                return ProductType.SkillKiStrikes;
             case "android.fatal_fight.skill_lesser_deflection":
-                return ProductType.Skill_LesserDeflectionAD;
+                return ProductType.SkillLesserDeflection;
             case "android.fatal_fight.skill_ranged_mastery":
-                return ProductType.Skill_RangedMasteryAD;
+                return ProductType.SkillRangedMastery;
             case "android.fatal_fight.skill_weakness":
-                return ProductType.Skill_WeaknessAD;
+                return ProductType.SkillWeakness;
             case "android.fatal_fight.skill_weapon_mastery":
-                return ProductType.Skill_WeaponMasteryAD;
+                return ProductType.SkillWeaponMastery;
             case "android.fatal_fight.skill_wings_of_the_phoenix":
-                return ProductType.Skill_WingsOfThePhoenixAD;
+                return ProductType.SkillWingsOfThePhoenix;
             case "android.fatal_fight.skill_winter_chill":
-                return ProductType.Skill_WinterChillAD;
+                return ProductType.SkillWinterChill;
             case "android.fatal_fight.skill_tornado":
-                return ProductType.Skill_TornadoAD;
+                return ProductType.SkillTornado;
             case "android.fatal_fight.skill_earth_quake":
-                return ProductType.Skill_EarthQuakeAD;
+                return ProductType.SkillEarthQuake;
             case "android.fatal_fight.remove_ads":
                 return ProductType.RemoveAds;
 
             case "android.fatal_fight.gold_pack1":
-                return ProductType.GoldPackSmall;
+                return ProductType.GoldPack1;
             case "android.fatal_fight.gold_pack2":
-                return ProductType.GoldPackMedium;
+                return ProductType.GoldPack2;
             case "android.fatal_fight.gold_pack3":
-                return ProductType.GoldPackLarge;
+                return ProductType.GoldPack3;
             case "android.fatal_fight.gold_pack4":
                 return ProductType.GoldPack4;
             case "android.fatal_fight.gold_pack5":
                 return ProductType.GoldPack5;
 
             case "android.fatal_fight.silver_pack1":
-                return ProductType.SilverPackSmall;
+                return ProductType.SilverPack1;
             case "android.fatal_fight.silver_pack2":
-                return ProductType.SilverPackMedium;
+                return ProductType.SilverPack2;
             case "android.fatal_fight.silver_pack3":
-                return ProductType.SilverPackLarge;
+                return ProductType.SilverPack3;
             case "android.fatal_fight.silver_pack4":
                 return ProductType.SilverPack4;
             case "android.fatal_fight.silver_pack5":

@@ -52,6 +52,15 @@ Mesh blurCopy = null;
 MotionBlurMeshUtility.CopyMesh(quad, ref blurCopy);
 Console.WriteLine($"mesh copy: {blurCopy.vertices.Length} vertices, triangles {string.Join(",", blurCopy.GetTriangles(0))}");
 
+// Local notifications: the controller on a GameObject, one frame, one notification cancelled.
+EngineHost.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+StaminaController.TimeToRestoreStamina = TimeSpan.FromMinutes(90);
+var notifications = new GameObject("Notifications").AddComponent<LocalNotificationController>();
+EngineHost.Step();
+notifications.CancelNotification(LocalNotificationController.NotificationType.NewDay4);
+foreach (var call in AndroidJavaClass.ReceivedCalls)
+    Console.WriteLine($"device: {call.Key}({string.Join(", ", call.Value)})");
+
 // Billing through the store stand-in, which answers unpaid.
 BillingController.Instance.TryInitPlatformBillingController(ok =>
     Console.WriteLine($"billing: initialised {ok}, {GoogleIAB.QueriedProductIds.Length} products queried, complete purchases: {BillingController.Instance.HasCompletePurchases}"));

@@ -68,6 +68,29 @@ var store = new AndroidBillingController();
 store.Init(ok => store.PurchaseProduct(ProductType.RemoveAds, result =>
     Console.WriteLine($"billing: buying RemoveAds -> {result.PurchaseResult}")));
 
+// Ads, analytics, install tracking and sign-in as components over their service stand-ins.
+new GameObject("InGameData").AddComponent<InGameData>();
+Analytics.CreateIfNotExists();
+new GameObject("AppsFlyerTracker").AddComponent<AppsFlyerTracker>();
+var leaderBoard = new GameObject("LeaderBoard").AddComponent<LeaderBoard>();
+AdController2.Init();
+VungleAdController.Init();
+EngineHost.Step();
+AdController2.ShowAd(AdBanner.AdBannerType.Bottom, () => Console.WriteLine("ads: bottom banner closed"));
+for (var i = 0; i < 3; i++)
+    AdController2.IterateFullscreenAd(() => Console.WriteLine("ads: full-screen iteration called back"));
+AdController2.HideAd();
+Console.WriteLine($"ads: vungle ad shown: {VungleAdController.ShowAd(() => Console.WriteLine("ads: vungle called back"))}");
+Analytics.LogButton("Shop", "Buy");
+leaderBoard.GetName = true;
+EngineHost.Step(0.5f);
+EngineHost.Quit();
+Console.WriteLine("ad banners were asked: " + string.Join(", ", AdBanner.Asked));
+Console.WriteLine("vungle was asked: " + string.Join(", ", Vungle.Asked));
+Console.WriteLine("appsflyer was asked: " + string.Join(", ", AppsFlyer.Asked));
+Console.WriteLine("play games was asked: " + string.Join(", ", GooglePlayGames.PlayGamesPlatform.Asked) + $"; signed in: {leaderBoard.AuthResult}");
+Console.WriteLine("google analytics was asked: " + string.Join(", ", GoogleAnalyticsV4.Asked));
+
 // A short session of the XML-RPC client against the game-server stand-in, started here as its own process.
 var portFinder = new TcpListener(IPAddress.Loopback, 0);
 portFinder.Start();

@@ -84,6 +84,46 @@ Console.WriteLine($"ads: vungle ad shown: {VungleAdController.ShowAd(() => Conso
 Analytics.LogButton("Shop", "Buy");
 leaderBoard.GetName = true;
 EngineHost.Step(0.5f);
+
+// Screens: each GameObject built with the fields the editor would set, a frame, then its buttons.
+var menu = new GameObject("MainMenu").AddComponent<MainMenuController>();
+T Ui<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+var rate = Ui<RateDialog>("RateDialog");
+rate.RateText = Ui<UILabel>("RateText");
+var gate = Ui<Gate>("Gate");
+gate.gameObject.AddComponent<LevelSelector>().LevelName = InGameData.Instance.CurrentLevelName = "gate_1";
+gate.StarsToOpen = 10;
+gate.ProductType = ProductType.Gate1;
+PlayerProgressUtils.StarsCount = 7;
+var gateShop = Ui<GateShopController>("GateShop");
+gateShop.StarsCountLabel = Ui<UILabel>("Stars");
+var quests = Ui<QuestAndLoginUI>("Quests");
+var offers = Ui<SpecialOfferController>("SpecialOffers");
+EngineHost.SetField(Ui<DemoScript>("Demo"), "guiSkin", new GUISkin());
+EngineHost.Step();
+Console.WriteLine($"rate dialog: \"{rate.RateText.text}\"");
+rate.RateNow();
+Console.WriteLine($"rate dialog: rate now -> rated {InGameData.IsRated}");
+Console.WriteLine($"gate shop: stars {gateShop.StarsCountLabel.text}");
+gateShop.OpenWithStars();
+PlayerProgressUtils.StarsCount = 12;
+gateShop.OpenWithStars();
+Console.WriteLine($"gate shop: open with 7 then 12 stars -> {string.Join(", ", InGameData.Asked.Skip(1))}, gate open {gate.IsOpen}");
+Console.WriteLine($"quests: first login {QuestAndEvents.QuestSystem.FirstLogin}, controls shown: {string.Join(", ", FatalFight.GUI.ControlsHelpDisplay.ShownActions.Select(a => a.Button + " " + Localization.Get(a.TextKey)))}");
+quests.Hide();
+Console.WriteLine("main menu was asked: " + string.Join(", ", menu.Asked));
+LiveController.Instance.Lives = 0;
+var offer = offers.TryShowNoLivesPackDialog(menu.gameObject).TargetItem;
+Console.WriteLine($"special offer with no lives: {Localization.Get(offer.NameKey)}, sale ends in {offers.SecondsUntillPreviousSaleExpires} s");
+var tab = Ui<FatalFight.Shop.SpecialOffersItemTab>("OfferTab");
+var tabLabels = new[] { "LabelCount", "LabelName" }.Select(field => { var label = Ui<UILabel>(field); EngineHost.SetField(tab, field, label); return label; }).ToList();
+var tabSprite = Ui<UISprite>("ItemSprite");
+EngineHost.SetField(tab, "ItemSprite", tabSprite);
+EngineHost.SetField(tab, "SimpleSprite", Ui<UI2DSprite>("SimpleSprite"));
+tab.Initialize(offer.ConsumableItems[0], 0);
+Console.WriteLine($"special offer tab: {string.Join(" ", tabLabels.Select(l => l.text))}, sprite {tabSprite.spriteName}");
+Console.WriteLine($"demo gui: \"{EngineHost.GuiDrawn.Single().Value}\" at x {EngineHost.GuiDrawn.Single().Key.x} of {Screen.width}");
+
 EngineHost.Quit();
 Console.WriteLine("ad banners were asked: " + string.Join(", ", AdBanner.Asked));
 Console.WriteLine("vungle was asked: " + string.Join(", ", Vungle.Asked));

@@ -4,7 +4,7 @@ public class QuestAndLoginUI : MonoBehaviour
 {
 	void Start()
 	{
-		ZentaRia.Utility.Analytics.LogScreen("Quests");
+		Analytics.LogScreen("Quests");
 
 		// The flag is cleared before saving, so the stored value is always false after this screen
 		// opens.

@@ -18,7 +18,7 @@ public class RateDialog : MonoBehaviour
 	        return;
 	    }
 
-        ZentaRia.Utility.Analytics.LogScreen("Rate");
+        Analytics.LogScreen("Rate");
 
 	    // The "{0}" placeholder becomes the gold reward, 25.
 	    RateText.text = Localization.Get("rate_us_gold_text").Replace("{0}", 25.ToString());

@@ -1,15 +1,43 @@
 // Stand-in for the game's core, which this fragment lacks: the objects that Analytics and the screens
 // read, with the members they read only.
+using System;
 using System.Collections.Generic;
+using FatalFightUniversalLib;
 using UnityEngine;
 
 public class InGameData : MonoBehaviour
 {
 	public static InGameData Instance;
 
+	/// <summary>What the game was asked to do: popups shown and the game rated.</summary>
+	public static readonly List<string> Asked = new List<string>();
+
+	public static bool IsRated;
+
+	public bool ProgressLoaded = true;
+	public ProgressHolder Progress = new ProgressHolder();
+	public string CurrentLevelName;
+
 	void Awake()
 	{
 		Instance = this;
+	}
+
+	public static void ShowPopupDialog(string textKey, Action onYes, Action onNo, PopupController.PopupType popupType, bool showCloseButton)
+	{
+		Asked.Add("ShowPopupDialog " + textKey);
+	}
+
+	/// <summary>Sends the player to the store page to rate the game.</summary>
+	public static void RateGame()
+	{
+		Asked.Add("RateGame");
+		IsRated = true;
+	}
+
+	public class ProgressHolder
+	{
+		public PlayerProgress PlayerProgress = new PlayerProgress();
 	}
 }
 

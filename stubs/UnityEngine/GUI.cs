@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the immediate-mode GUI, WWW and textures. Nothing is drawn or
+// Stand-in for the Unity engine: the immediate-mode GUI, WWW, textures and sprites. Nothing is drawn or
 // downloaded: GUI records each control in EngineHost.GuiDrawn, and a texture is a blank placeholder.
 namespace UnityEngine
 {
@@ -39,6 +39,15 @@ namespace UnityEngine
     }
 
     public class Texture : Object
+    {
+    }
+
+    public class Sprite : Object
+    {
+    }
+
+    [System.AttributeUsage(System.AttributeTargets.Field)]
+    public sealed class SerializeField : System.Attribute
     {
     }
 

@@ -17,30 +17,26 @@ namespace UnityEngine
         {
             if (obj is null || obj.Destroyed)
                 return;
-            var gameObject = obj as GameObject;
-            if (gameObject != null)
+            obj.Destroyed = true;
+            if (obj is GameObject gameObject)
             {
                 foreach (var child in gameObject.transform.Children.ToList())
                     Destroy(child.gameObject);
                 foreach (var component in gameObject.Components.ToList())
                     Destroy(component);
-                gameObject.Destroyed = true;
-                if (gameObject.transform.parent != null)
-                    gameObject.transform.parent.Children.Remove(gameObject.transform);
+                if (gameObject.transform.parent is Transform parent)
+                    parent.Children.Remove(gameObject.transform);
                 EngineHost.Scene.Remove(gameObject);
                 return;
             }
-            var behaviour = obj as MonoBehaviour;
-            if (behaviour != null)
+            if (obj is MonoBehaviour behaviour)
             {
                 behaviour.Coroutines.Clear();
                 if (behaviour.Awoken)
                     EngineHost.Invoke(behaviour, "OnDestroy");
             }
-            obj.Destroyed = true;
-            var component1 = obj as Component;
-            if (component1 != null)
-                component1.gameObject.Components.Remove(component1);
+            if (obj is Component destroyedComponent)
+                destroyedComponent.gameObject.Components.Remove(destroyedComponent);
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -125,10 +121,10 @@ namespace UnityEngine
 
         public bool activeInHierarchy
         {
-            get { return _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return _activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        internal bool InScene { get { return EngineHost.Scene.Contains(this) || (transform.parent != null && transform.parent.gameObject.InScene); } }
+        internal bool InScene { get { return EngineHost.Scene.Contains(this) || (transform.parent is not null && transform.parent.gameObject.InScene); } }
 
         public void SetActive(bool value)
         {
@@ -206,13 +202,20 @@ namespace UnityEngine
 
         public Transform parent { get; private set; }
 
+        /// <summary>
+        /// A child leaves the scene's root objects and goes with its parent.
+        /// </summary>
         public void SetParent(Transform newParent)
         {
-            if (parent != null)
+            var inScene = gameObject.InScene;
+            if (parent is not null)
                 parent.Children.Remove(this);
+            EngineHost.Scene.Remove(gameObject);
             parent = newParent;
-            if (parent != null)
+            if (parent is not null)
                 parent.Children.Add(this);
+            else if (inScene)
+                EngineHost.Scene.Add(gameObject);
         }
     }
 

@@ -26,16 +26,8 @@ public class MainMenuCameraController : MonoBehaviour
 {
 	public static MainMenuCameraController Instance;
 
-	public readonly List<Vector3> TouchedLevels = new List<Vector3>();
-
-	void Awake()
-	{
-		Instance = this;
-	}
-
 	public void OnLevelTouch(Vector3 position, bool animate)
 	{
-		TouchedLevels.Add(position);
 	}
 }
 

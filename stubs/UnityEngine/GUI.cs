@@ -59,10 +59,7 @@ namespace UnityEngine
     {
         public WWW(string url)
         {
-            this.url = url;
         }
-
-        public string url { get; private set; }
 
         public Texture2D texture
         {
@@ -73,6 +70,5 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 720;
     }
 }

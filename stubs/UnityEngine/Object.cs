@@ -99,10 +99,6 @@ namespace UnityEngine
         internal string AssetJson;
         bool _activeSelf = true;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
         }
@@ -138,12 +134,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        public Component AddComponent(Type type)
-        {
-            var component = (Component)Activator.CreateInstance(type, true);
+            var component = (T)Activator.CreateInstance(typeof(T), true);
             Attach(component);
             return component;
         }

@@ -68,8 +68,8 @@ public class FatalFightUniversalLibTests
         var progress = new PlayerProgress();
         for (var i = 0; i < 7; i++)
             progress.AddExternalSkillSlot();
-        Assert.Equal(PlayerProgressBase.MaxSkills, progress.ExternalSkillSlots);
-        Assert.Equal(8, progress.SkillSlots);
+        Assert.Equal(2, progress.ExternalSkillSlots);
+        Assert.Equal(PlayerProgressBase.MaxSkills, progress.SkillSlots);
 
         progress.SelectedSkillsModifiable = new List<string> { "Tornado" };
         progress.CustomizeationShopItems.CurrentChatacter = IngameCurrencyPurchase.Girl;
@@ -85,7 +85,7 @@ public class FatalFightUniversalLibTests
     public void EquipmentIsKeptPerCharacter()
     {
         var items = new CustomizationShopItems();
-        items.SetItem(ItemType.Character, IngameCurrencyPurchase.Monk);
+        Assert.Null(items.GetItem(ItemType.Hat));
         items.SetItem(ItemType.Hat, IngameCurrencyPurchase.MonkHatRedCap);
         items.SetItem(ItemType.Character, IngameCurrencyPurchase.Girl);
 
@@ -107,6 +107,12 @@ public class FatalFightUniversalLibTests
         items.OnDeserialized(default);
 
         Assert.Equal(IngameCurrencyPurchase.SilverHat, items.GetItem(ItemType.Hat));
+
+        var withoutMonk = new CustomizationShopItems { CurrentChatacter = IngameCurrencyPurchase.Girl };
+        withoutMonk.EquipedCharacterItemsKeyValuePairs.Add(new KeyValuePair<IngameCurrencyPurchase, List<KeyValuePair<ItemType, IngameCurrencyPurchase>>>(IngameCurrencyPurchase.Girl, new List<KeyValuePair<ItemType, IngameCurrencyPurchase>>()));
+        withoutMonk.OnDeserialized(default);
+        withoutMonk.RemoveItem(ItemType.Character);
+        Assert.Null(withoutMonk.GetItem(ItemType.Hat));
     }
 
     [Fact]
@@ -176,6 +182,9 @@ public class FatalFightUniversalLibTests
         }
 
         static int NotMarked(string session) => 0;
+
+        [UniversalLib.ServerRpc]
+        static string Ping(string session) => "pong " + session;
     }
 
     [Fact]
@@ -188,13 +197,14 @@ public class FatalFightUniversalLibTests
         message.AddCall("Describe", 2, (int)ProductType.RemoveAds);
         message.AddCall("NotMarked", 3);
         message.AddCall("Add", 4, "two", 3);
+        message.RpcCalls.Add(new RpcMessage.RpcCall { FunctionName = "Ping", CallId = 5 });
 
         var log = processor.ExecuteMessage(message, "session-1");
 
-        Assert.Equal(2, log.Count);
+        Assert.Equal(3, log.Count);
         Assert.Empty(message.RpcCalls);
-        Assert.Equal(new object[] { 5L, "device-7:RemoveAds" }, message.RpcResponses.Select(r => r.Result));
-        Assert.Equal(new long[] { 1, 2 }, message.RpcResponses.Select(r => r.CallId));
+        Assert.Equal(new object[] { 5L, "device-7:RemoveAds", "pong session-1" }, message.RpcResponses.Select(r => r.Result));
+        Assert.Equal(new long[] { 1, 2, 5 }, message.RpcResponses.Select(r => r.CallId));
         Assert.Contains("session-1", Rpcs.Seen);
     }
 
@@ -211,6 +221,7 @@ public class FatalFightUniversalLibTests
         Assert.StartsWith("{ Buy({ GoldPack1 : FatalFightUniversalLib.ProductType }, { 3 : System.Int32 }, { null : null }", call.ToString());
         Assert.EndsWith("; ID " + call.ID.Substring(0, 8) + " }", call.ToString());
         Assert.Empty(new FatalFightUniversalLib.Messages.RpcCall("Ping", null, null).Args);
+        Assert.Equal(UniversalLib.ItemType.Hat, new FatalFightUniversalLib.Messages.RpcCall("Equip", null, new object[] { UniversalLib.ItemType.Hat }).Args[0].Arg);
     }
 
     [Fact]

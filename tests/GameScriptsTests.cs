@@ -48,6 +48,13 @@ public class GameScriptsTests : IDisposable
         Assert.Equal(new[] { "a", "b" }, facebook.FriendsIds);
         Assert.True(facebook.IsRegistered);
         Assert.Empty(_errors);
+
+        var foreign = new RpcMessage { DeviceId = "device-2" };
+        foreign.AddCall("Buy", 10, new System.Collections.ArrayList { "GoldPack1" });
+        var foreignCopy = (RpcMessage)AbstractMessageUtility.Deserialize(foreign.Serialize());
+        Assert.Equal("device-2", foreignCopy.DeviceId);
+        Assert.Empty(foreignCopy.RpcCalls.Single().Args);
+        Assert.Contains("System.Collections.ArrayList", _errors.Single());
     }
 
     [Fact]

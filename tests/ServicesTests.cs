@@ -153,6 +153,12 @@ public class ServicesTests : IDisposable
         spawner.SpawnedEnemiesCount = 1;
         new GameObject("Skills").AddComponent<SkillsController>().CurrentSkills = new List<SkillsController.Skill> { new SkillsController.Skill { SkillName = "Tornado" } };
 
+        var console = new StringWriter();
+        var stdout = Console.Out;
+        Console.SetOut(console);
+        Debug.Log("level loaded");
+        Console.SetOut(stdout);
+        Assert.Equal("level loaded" + Environment.NewLine, console.ToString());
         Debug.LogError("lost connection");
         Assert.Equal("LogScreen Exception: [ buffs:  ] \n[ level :forest_level_3 ] \n[ skills:  Tornado ] \n[ enemies remaining: 2 ]", GoogleAnalyticsV4.Asked[1]);
         Assert.StartsWith("LogException False ### first exception ### lost connection\n", GoogleAnalyticsV4.Asked[2]);

@@ -15,7 +15,6 @@ public class UniversalLibTests
         var progress = new PlayerProgress("player-3");
         progress.Progress["city_level_2"] = new LevelProgressData("city_level_2", 70, false, false);
         progress.SilverAmount = 900;
-        progress.CustomizeationShopItems.OnDeserialized();
         progress.CustomizeationShopItems.SetItem(ItemType.Pet, IngameCurrencyPurchase.GirlAccessoryNinjaRacoon);
         progress.RestoredProducts.Add(ProductType.SkillSlot4);
         progress.SelectedSkillsModifiable.Add("KiStrikes");
@@ -69,7 +68,7 @@ public class UniversalLibTests
         names.Sort(new AlphanumComparator());
 
         Assert.Equal(new[] { "gate_1", "level_1", "level_1a", "level_2", "level_10" }, names);
-        Assert.Equal(0, new AlphanumComparator().Compare(null, "a"));
+        Assert.Equal(-1, new AlphanumComparator().Compare(null, "a"));
     }
 
     class JsonTextSerializer : ISerializer
@@ -114,5 +113,6 @@ public class UniversalLibTests
         Assert.Equal(ProductType.RemoveAds, call.Args[0].Arg);
         Assert.Equal(4L, call.Args[1].Arg);
         Assert.StartsWith("{ Buy({ RemoveAds : UniversalLib.ProductType }, { 4 : System.Int64 }); ID ", call.ToString());
+        Assert.Equal(FatalFightUniversalLib.ItemType.Hat, new RpcCall("Equip", null, new object[] { FatalFightUniversalLib.ItemType.Hat }).Args[0].Arg);
     }
 }

@@ -198,14 +198,22 @@ public class XmlRpcClientTests : IDisposable
         Assert.Null(XmlRpcHandler.ParseResponse("not xml"));
         Assert.Null(XmlRpcHandler.ParseResponse("<other/>"));
         Assert.Null(XmlRpcHandler.ParseResponse("<methodResponse><params><param><value><i4>2147483648</i4></value></param></params></methodResponse>"));
-        Assert.Null(XmlRpcHandler.ParseResponse("<methodResponse><params><param><value><double>1.5</double></value></param></params></methodResponse>"));
+        Assert.Equal(1.5f, XmlRpcHandler.ParseResponse("<methodResponse><params><param><value><double>1.5</double></value></param></params></methodResponse>").Single());
+        Assert.Equal(new DateTime(2026, 12, 15, 10, 20, 30), XmlRpcHandler.ParseResponse("<methodResponse><params><param><value><dateTime.iso8601>20261215T10:20:30</dateTime.iso8601></value></param></params></methodResponse>").Single());
 
         var malformed = new GetLivesCountResponse();
         malformed.SetResponse("<methodResponse><params><param><value><struct><member><name>lives</name><value><i4>2</i4></value></member></struct></value></param></params></methodResponse>");
         Assert.Equal("Wrong data structure", malformed.Error);
+        var noKeys = new GetProgressResponse();
+        noKeys.SetResponse("<methodResponse><params><param><value><struct><member><name>score</name><value><i4>5</i4></value></member><member><name>lastlevelid</name><value><i4>2</i4></value></member><member><name>lives</name><value><i4>1</i4></value></member></struct></value></param></params></methodResponse>");
+        Assert.Equal("Wrong data structure", noKeys.Error);
         var garbage = new SetAchievementResponse();
         garbage.SetResponse("garbage");
         Assert.Equal("Cannot recognize response", garbage.Error);
+        var noSkills = new GetSkillsResponse();
+        noSkills.SetResponse("garbage");
+        new RequestResponseInfo(new GetSkillsRequest { UserId = 4 }, noSkills).GetDebugInfo(out var skillsInfo);
+        Assert.Equal("RecieverId=4", skillsInfo);
 
         Assert.Equal("", XmlRpcHandler.GenerateMethod("SetProgress", 1, 2L));
         Assert.Contains(_logs, l => l.StartsWith("Error Can't cast 2 attribute of type System.Int64"));
@@ -216,9 +224,16 @@ public class XmlRpcClientTests : IDisposable
     [Fact]
     public void UnitTestComponentRunsItsTestsOnStart()
     {
+        for (var i = 1; i <= 7; i++)
+            NewUser("device-" + i);
+        SocialNetworkManager.InternalSocialNetworkController.CurrentPlayer.SocialNetworkId = "device-7";
+        _logs.Clear();
         new GameObject("XmlRpcUnitTests").AddComponent<XmlRpcUnitTests>();
         EngineHost.Step();
 
-        Assert.Equal(new[] { "Log Starting unit tests!", "Log Unit tests complete!" }, _logs);
+        Assert.Equal(new[] { "GetUserIdIG", "SetUserIdIG", "SetUserIdFB", "GetUserIdFB", "SetUserIdGP", "GetUserIdGP", "SetUserIdGC", "GetUserIdGC", "SetProgress", "GetProgress", "SetLevelProgress", "GetLevelProgress" },
+            _logs.Where(l => l.StartsWith("Log =========")).Select(l => l.Split(' ')[2].Replace("Test", "")));
+        Assert.Equal(12, _logs.Count(l => l == "Log ---------- OnRequestComplete end ----------"));
+        Assert.Equal("Log Unit tests complete!", _logs.Last());
     }
 }

@@ -15,7 +15,7 @@ namespace FatalFightUniversalLib
 
         [NonSerialized]
         [XmlIgnore]
-        public Dictionary<IngameCurrencyPurchase, Dictionary<ItemType, IngameCurrencyPurchase>> EquipedCharacterItems = new Dictionary<IngameCurrencyPurchase, Dictionary<ItemType, IngameCurrencyPurchase>>();
+        public Dictionary<IngameCurrencyPurchase, Dictionary<ItemType, IngameCurrencyPurchase>> EquipedCharacterItems = new Dictionary<IngameCurrencyPurchase, Dictionary<ItemType, IngameCurrencyPurchase>> { { IngameCurrencyPurchase.Monk, new Dictionary<ItemType, IngameCurrencyPurchase>() } };
 
         public IngameCurrencyPurchase CurrentChatacter = IngameCurrencyPurchase.Monk;
 
@@ -50,6 +50,7 @@ namespace FatalFightUniversalLib
             if (type == ItemType.Character) 
             {
                 CurrentChatacter = IngameCurrencyPurchase.Monk;
+                if (!EquipedCharacterItems.ContainsKey(CurrentChatacter)) EquipedCharacterItems[CurrentChatacter] = new Dictionary<ItemType, IngameCurrencyPurchase>();
             }
             else 
                 EquipedCharacterItems[CurrentChatacter].Remove(type);

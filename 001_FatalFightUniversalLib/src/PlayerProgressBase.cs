@@ -245,7 +245,7 @@ namespace FatalFightUniversalLib
 
         public void AddExternalSkillSlot()
         {
-            ExternalSkillSlots = Math.Min(ExternalSkillSlots + 1, MaxSkills);
+            ExternalSkillSlots = Math.Min(ExternalSkillSlots + 1, MaxSkills - MinSkillSlots);
         }
     }
 }

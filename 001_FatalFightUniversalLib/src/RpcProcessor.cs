@@ -26,7 +26,7 @@ namespace FatalFightUniversalLib {
             var result = new List<RpcLog>();
             var responses = new List<RpcMessage.RpcResponse>();
             foreach (var call in message.RpcCalls) {
-                var methodKey = new MethodKey(call.FunctionName, call.Args?.ToArray(), aditionalArgs);
+                var methodKey = new MethodKey(call.FunctionName, call.Args?.ToArray() ?? new object[0], aditionalArgs);
                 if (!_methods.ContainsKey(methodKey)) {
                     var requested = methodKey.ToString();
                     var bestFit = _methods.Where(kv => kv.Key.Name == methodKey.Name).Aggregate("", (sm, kv) => $"{sm}\n    {kv.Key}");

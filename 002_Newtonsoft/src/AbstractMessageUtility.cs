@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using FatalFightUniversalLib;
@@ -12,6 +14,7 @@ internal static class AbstractMessageUtility
     private static JsonSerializerSettings _settings = new JsonSerializerSettings()
     {
         TypeNameHandling = TypeNameHandling.All,
+        SerializationBinder = new MessageTypesBinder(),
         Error = JsonErrorHandler,
         Converters = new JsonConverter[] { new JavaScriptDateTimeConverter() }
     };
@@ -60,5 +63,29 @@ internal static class AbstractMessageUtility
     private static void LogError(string error)
     {
         Debug.LogError(error);
+    }
+
+    /// <summary>
+    /// Binds only the message library's own types, and arrays and generic collections of them or of
+    /// plain values, so the type names in a message cannot create any other type.
+    /// </summary>
+    private sealed class MessageTypesBinder : DefaultSerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            var type = base.BindToType(assemblyName, typeName);
+            if (!IsMessageType(type))
+                throw new JsonSerializationException("Type " + type.FullName + " is not a message type");
+            return type;
+        }
+
+        private static bool IsMessageType(Type type)
+        {
+            if (type.IsArray)
+                return IsMessageType(type.GetElementType());
+            if (type.IsGenericType)
+                return (type.Namespace == "System.Collections.Generic" || type.Assembly == typeof(AbstractMessage).Assembly) && type.GetGenericArguments().All(IsMessageType);
+            return type.Assembly == typeof(AbstractMessage).Assembly || type.IsPrimitive || type.IsEnum || type == typeof(object) || type == typeof(string) || type == typeof(DateTime);
+        }
     }
 }

@@ -55,7 +55,6 @@ public class Analytics : MonoBehaviour {
     }
 
     void HandleLog(string logString, string stackTrace, LogType type) {
-        Debug.LogError(logString + " \n" + stackTrace);
         if(_googleAnalytics != null && (type == LogType.Exception || type == LogType.Error)) {
             string exceptionMessage = logString + "\n" + stackTrace;
             // Only exceptions set the flag, so every error logged before the first exception is

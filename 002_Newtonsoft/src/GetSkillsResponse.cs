@@ -53,7 +53,7 @@ public class GetSkillsResponse : IXmlRpcResponse
         var request = parentRequest as GetSkillsRequest;
         info = string.Format("RecieverId={0}", request.UserId);
         // Each skill is appended on its own indented line after the receiver id.
-        info = Skills.Aggregate(info, (current, skill) => current + "\n " + skill);
+        info = (Skills ?? Enumerable.Empty<string>()).Aggregate(info, (current, skill) => current + "\n " + skill);
     }
 
     #endregion

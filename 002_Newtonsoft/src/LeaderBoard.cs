@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
@@ -17,7 +18,6 @@ public class LeaderBoard : MonoBehaviour {
 	{
 		platform = PlayGamesPlatform.Instance;
 		platform.localUser.Authenticate (AuthEnd);
-		Ava2 = platform.localUser.image; 
 	}
 
 	void Update()
@@ -36,17 +36,29 @@ public class LeaderBoard : MonoBehaviour {
 		}
 
 		if (GetAvatar) {
-			WWW w = new WWW(platform.GetUserImageUrl ());
-			Ava = w.texture;
+			StartCoroutine(LoadAvatar(platform.GetUserImageUrl ()));
 			GetAvatar = false;
 		}
 	}
 
 	/// <summary>
-	/// Stores whichever authentication attempt finished last, from Start or a TryAuth request.
+	/// Sets Ava once the download has finished, and then releases the request.
+	/// </summary>
+	IEnumerator LoadAvatar(string url)
+	{
+		using (WWW w = new WWW(url)) {
+			yield return w;
+			Ava = w.texture;
+		}
+	}
+
+	/// <summary>
+	/// Stores the result and user image of whichever authentication attempt finished last, from
+	/// Start or a TryAuth request.
 	/// </summary>
 	void AuthEnd(bool result)
 	{
 		AuthResult = result;
+		Ava2 = platform.localUser.image;
 	}
 }

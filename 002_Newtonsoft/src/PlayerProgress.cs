@@ -376,10 +376,9 @@ public class PlayerProgress
 
         var invitationTimeAttribute = document.CreateAttribute("LastFacebookInviteTime");
         invitedFriendsNode.Attributes.Append(invitationTimeAttribute);
-        // This uses the current culture's format. ParseProgress reads it back with
-        // DateTime.TryParse in the culture active at that time, and a failed parse keeps the
-        // default time.
-        invitationTimeAttribute.Value = LastFacebookInviteTime.ToString();
+        // This uses the sortable ISO 8601 form, which ParseProgress reads back with
+        // DateTime.TryParse in any culture; a failed parse keeps the default time.
+        invitationTimeAttribute.Value = LastFacebookInviteTime.ToString("s");
 
         foreach (var friendsId in InvitedFacebookFriendsIds)
         {
@@ -500,9 +499,9 @@ public class PlayerProgress
         // While a LiveController instance exists, its live values are saved instead of the stored
         // LivesCount and LastLiveUpdateTime, which may be stale.
         lives.Value = LiveController.Instance == null ? LivesCount.ToString() : LiveController.Instance.Lives.ToString();
-        // This is culture-formatted in the same way as the invite time, so the format must stay
-        // readable by DateTime.TryParse on load.
-        liveUpdateTime.Value = LiveController.Instance == null ? LastLiveUpdateTime.ToString() : LiveController.Instance.LastLiveUpdateTime.ToString();
+        // This is written in the sortable ISO 8601 form, like the invite time, which DateTime.TryParse
+        // reads on load whatever the culture.
+        liveUpdateTime.Value = LiveController.Instance == null ? LastLiveUpdateTime.ToString("s") : LiveController.Instance.LastLiveUpdateTime.ToString("s");
         score.Value = Score.ToString();
         externalSkillSlotsAttribute.Value = ExternalSkillSlots.ToString();
         extraAmuletsAttribute.Value = ExtraAmulets.ToString();
@@ -579,6 +578,7 @@ public class PlayerProgress
             {
                 levelProcess.StarsCount = starsCount;
                 levelProcess.Score = score;
+                levelProcess.IsSynchronized = isDownloadedProgress;
             }
             else if (isDownloadedProgress && levelProcess.Score > score)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 using System.Collections.Generic;
@@ -6,7 +7,7 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Builds XML-RPC request strings and turns replies into plain objects: int, string, bool,
+/// Builds XML-RPC request strings and turns replies into plain objects: int, float, string, bool,
 /// DateTime, List&lt;object&gt; for arrays and Dictionary&lt;string, object&gt; for structs.
 /// </summary>
 public static class XmlRpcHandler
@@ -178,8 +179,7 @@ public static class XmlRpcHandler
 		XmlDocument document = new XmlDocument();
 		try
 		{
-			// Malformed XML yields null rather than an exception; DateTime.Parse further down sits
-			// outside this try and can still throw.
+			// Malformed XML yields null rather than an exception.
 			document.LoadXml(response);
 		}
 		catch(Exception)
@@ -253,7 +253,7 @@ public static class XmlRpcHandler
 		{
 			case "i4":
 			case "int":			return XmlRpcHandler.ParseInt(typeNode.InnerText);
-			case "double":		break;
+			case "double":		return XmlRpcHandler.ParseFloat(typeNode.InnerText);
 			case "string":		return typeNode.InnerText;
 			case "boolean":		return XmlRpcHandler.ParseBool(typeNode.InnerText);
 			case "dateTime.iso8601":	return XmlRpcHandler.ParseDateTime(typeNode.InnerText);
@@ -275,7 +275,7 @@ public static class XmlRpcHandler
 	public static object ParseFloat(string value)
 	{
 		float v;
-		return float.TryParse(value, out v) ? (object)v : null;
+		return float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? (object)v : null;
 	}
 	
 	public static object ParseBool(string value)
@@ -286,7 +286,9 @@ public static class XmlRpcHandler
 	
 	public static object ParseDateTime(string value)
 	{
-		return DateTime.Parse(value);
+		DateTime v;
+		// Reads the compact form that GetXmlRpcValue writes, or any form DateTime.TryParse knows.
+		return DateTime.TryParseExact(value, "yyyyMMddTHH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out v) || DateTime.TryParse(value, out v) ? (object)v : null;
 	}
 	
 	public static object ParseArray(XmlNode typeNode)
@@ -381,12 +383,12 @@ public static class XmlRpcHandler
 		case "System.Single":
 		case "System.Double":
 		case "System.String":
-			return o.ToString();
+			return Convert.ToString(o, CultureInfo.InvariantCulture);
 		case "System.Boolean":
 			return (bool)o ? "1" : "0";
 		case "System.DateTime":
 			// Compact ISO 8601 form, with no separators in the date part and no time zone.
-			return ((DateTime)o).ToString("yyyyMMddTHH:mm:ss");
+			return ((DateTime)o).ToString("yyyyMMddTHH:mm:ss", CultureInfo.InvariantCulture);
 		default:
 			return string.Empty;
 		}

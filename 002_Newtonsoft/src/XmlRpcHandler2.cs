@@ -1490,8 +1490,8 @@ public class GetProgressResponse : IXmlRpcResponse
                 return;
             }
 
-            // Only these three keys are checked before the values are read.
-            if (!structs.ContainsKey("score") || !structs.ContainsKey("lastlevelid") || !structs.ContainsKey("lives"))
+            // All four keys are checked before the values are read.
+            if (!structs.ContainsKey("score") || !structs.ContainsKey("lastlevelid") || !structs.ContainsKey("lives") || !structs.ContainsKey("keys"))
             {
                 Error = "Wrong data structure";
                 return;

@@ -82,11 +82,7 @@ public class XmlRpcUnitTests : MonoBehaviour
 	/// </summary>
 	public void RunTests()
 	{
-		Debug.Log("Starting unit tests!");
-
-		MigrationTest();
-
-		Debug.Log("Unit tests complete!");
+		StartCoroutine(RunAsyncNextTest());
 	}
 
 	/// <summary>
@@ -104,66 +100,77 @@ public class XmlRpcUnitTests : MonoBehaviour
 			yield return new WaitForSeconds(0.5f);
 		}
 
+		_allowToRunNextTest = false;
 		SetUserIdIGTest();
 		while (!_allowToRunNextTest)
 		{
 			yield return new WaitForSeconds(0.5f);
 		}
 
+		_allowToRunNextTest = false;
 		SetUserIdFBTest();
 		while (!_allowToRunNextTest)
 		{
 			yield return new WaitForSeconds(0.5f);
 		}
 
+		_allowToRunNextTest = false;
 		GetUserIdFBTest();
 		while (!_allowToRunNextTest)
 		{
 			yield return new WaitForSeconds(0.5f);
 		}
 
+		_allowToRunNextTest = false;
 		SetUserIdGPTest();
 		while (!_allowToRunNextTest)
 		{
 			yield return new WaitForSeconds(0.5f);
 		}
 
+		_allowToRunNextTest = false;
 		GetUserIdGPTest();
 		while (!_allowToRunNextTest)
 		{
 			yield return new WaitForSeconds(0.5f);
 		}
 
+		_allowToRunNextTest = false;
 		SetUserIdGCTest();
 		while (!_allowToRunNextTest)
 		{
 			yield return new WaitForSeconds(0.5f);
 		}
 
+		_allowToRunNextTest = false;
 		GetUserIdGCTest();
 		while (!_allowToRunNextTest)
 		{
 			yield return new WaitForSeconds(0.5f);
 		}
 
+		_allowToRunNextTest = false;
 		SetProgressTest();
 		while (!_allowToRunNextTest)
 		{
 			yield return new WaitForSeconds(0.5f);
 		}
 
+		_allowToRunNextTest = false;
 		GetProgressTest();
 		while (!_allowToRunNextTest)
 		{
 			yield return new WaitForSeconds(0.5f);
 		}
 
+		_allowToRunNextTest = false;
 		SetLevelProgressTest();
 		while (!_allowToRunNextTest)
 		{
 			yield return new WaitForSeconds(0.5f);
 		}
 
+		_allowToRunNextTest = false;
 		GetLevelProgressTest();
 		while (!_allowToRunNextTest)
 		{

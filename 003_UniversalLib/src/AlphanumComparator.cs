@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Numerics;
 
 namespace UniversalLib
 {
@@ -8,10 +9,10 @@ namespace UniversalLib
         public int Compare(string s1, string s2)
         {
             if (s1 == null)
-                return 0;
+                return s2 == null ? 0 : -1;
 
             if (s2 == null)
-                return 0;
+                return 1;
 
             int len1 = s1.Length;
             int len2 = s2.Length;
@@ -58,8 +59,8 @@ namespace UniversalLib
 
                 if (Char.IsDigit(space1[0]) && Char.IsDigit(space2[0]))
                 {
-                    int thisNumericChunk = int.Parse(str1);
-                    int thatNumericChunk = int.Parse(str2);
+                    BigInteger thisNumericChunk = BigInteger.Parse(str1);
+                    BigInteger thatNumericChunk = BigInteger.Parse(str2);
 
                     result = thisNumericChunk.CompareTo(thatNumericChunk);
                 }

@@ -11,7 +11,7 @@ namespace UniversalLib
         [XmlIgnore]
         public Dictionary<ItemType, IngameCurrencyPurchase> EquipedItems = new Dictionary<ItemType, IngameCurrencyPurchase>();
         [XmlIgnore]
-        public Dictionary<IngameCurrencyPurchase, Dictionary<ItemType, IngameCurrencyPurchase>> EquipedCharacterItems = new Dictionary<IngameCurrencyPurchase, Dictionary<ItemType, IngameCurrencyPurchase>>();
+        public Dictionary<IngameCurrencyPurchase, Dictionary<ItemType, IngameCurrencyPurchase>> EquipedCharacterItems = new Dictionary<IngameCurrencyPurchase, Dictionary<ItemType, IngameCurrencyPurchase>> { { IngameCurrencyPurchase.Monk, new Dictionary<ItemType, IngameCurrencyPurchase>() } };
         public IngameCurrencyPurchase CurrentChatacter = IngameCurrencyPurchase.Monk;
         public List<KeyValuePair<IngameCurrencyPurchase, List<KeyValuePair<ItemType, IngameCurrencyPurchase>>>> EquipedCharacterItemsKeyValuePairs = new List<KeyValuePair<IngameCurrencyPurchase, List<KeyValuePair<ItemType, IngameCurrencyPurchase>>>>();
         public List<KeyValuePair<ItemType, IngameCurrencyPurchase>> EquipedItemsKeyValuePairs = new List<KeyValuePair<ItemType, IngameCurrencyPurchase>>();
@@ -53,6 +53,8 @@ namespace UniversalLib
             if (type == ItemType.Character)
             {
                 CurrentChatacter = IngameCurrencyPurchase.Monk;
+                if(!EquipedCharacterItems.ContainsKey(CurrentChatacter))
+                    EquipedCharacterItems[CurrentChatacter] = new Dictionary<ItemType, IngameCurrencyPurchase>();
             }
             else
             {

@@ -303,13 +303,13 @@ namespace UniversalLib
 		#endregion
 
 		/// <summary>
-		/// With 3 base slots, ExternalSkillSlots is capped at 5, so SkillSlots tops out at 8.
+		/// With 3 base slots, ExternalSkillSlots is capped at 2, so SkillSlots tops out at MaxSkills, 5.
 		/// </summary>
 		public const int MinSkillSlots = 3;
 		public const int MaxSkills = 5;
 		public void AddExternalSkillSlot()
 		{
-			ExternalSkillSlots = Math.Min(ExternalSkillSlots + 1, MaxSkills);
+			ExternalSkillSlots = Math.Min(ExternalSkillSlots + 1, MaxSkills - MinSkillSlots);
 		}
 	}
 }

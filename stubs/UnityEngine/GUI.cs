@@ -55,7 +55,7 @@ namespace UnityEngine
     {
     }
 
-    public class WWW
+    public class WWW : System.IDisposable
     {
         public WWW(string url)
         {
@@ -64,6 +64,10 @@ namespace UnityEngine
         public Texture2D texture
         {
             get { return new Texture2D(); }
+        }
+
+        public void Dispose()
+        {
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace FatalFightUniversalLib.Messages
 {
@@ -59,7 +60,7 @@ namespace FatalFightUniversalLib.Messages
             Type type;
             if (!_typeCache.TryGetValue(TypeName, out type))
             {
-                _typeCache[TypeName] = type = Type.GetType(TypeName);
+                _typeCache[TypeName] = type = Type.GetType(TypeName) ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(TypeName)).FirstOrDefault(t => t != null);
             }
             if (type.IsEnum)
             {

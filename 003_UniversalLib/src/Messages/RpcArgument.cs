@@ -45,7 +45,7 @@ namespace UniversalLib.Messages
             Type type;
 
             if (!_typeCache.TryGetValue(TypeName, out type))
-                _typeCache[TypeName] = type = Type.GetType(TypeName);
+                _typeCache[TypeName] = type = Type.GetType(TypeName) ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(TypeName)).FirstOrDefault(t => t != null);
 
             if (type.IsEnum)
                 RawArg = Enum.ToObject(type, RawArg);

@@ -36,6 +36,7 @@ namespace FatalFight.Shop
 
             // Only one of the two sprite widgets stays enabled per tile.
             SimpleSprite.enabled = false;
+            ItemSprite.enabled = true;
             ItemSprite.atlas = ConsumablesAtlas;
             ItemSprite.spriteName = item.spriteName;
         }
@@ -52,11 +53,13 @@ namespace FatalFight.Shop
             if (item is CustomizationShopItem && (item as CustomizationShopItem).CharacterIconSprite != null)
             {
                 ItemSprite.enabled = false;
+                SimpleSprite.enabled = true;
                 SimpleSprite.sprite2D = (item as CustomizationShopItem).CharacterIconSprite;
             }
             else
             {
                 SimpleSprite.enabled = false;
+                ItemSprite.enabled = true;
                 ItemSprite.atlas = CustomizationAtlas;
                 ItemSprite.spriteName = item.SpriteName;
             }
@@ -70,6 +73,7 @@ namespace FatalFight.Shop
             LabelName.text = Localization.Get(item.NameKey);
 
             ItemSprite.enabled = false;
+            SimpleSprite.enabled = true;
             SimpleSprite.sprite2D = item.IconSprite;
         }
 

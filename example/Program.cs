@@ -192,4 +192,10 @@ static void RunClientSession()
     var friendId = ((GetUserIdIGResponse)Send(new GetUserIdIGRequest { InternalUserId = "example-friend" }, r => "friend is user " + ((GetUserIdIGResponse)r).UserId)).UserId;
     Send(new SendGiftRequest { SenderId = userId, ReceiverId = friendId, Gift = Gift.GiftType.Live }, r => "sent a live to the friend");
     Send(new GetGiftsRequest { UserId = friendId }, r => "friend has " + ((GetGiftsResponse)r).Gifts.Count() + " gift(s) waiting");
+
+    // The game's unit-test component, started as the engine starts it; its round trips link ids to user 7.
+    for (var i = 3; i <= 7; i++)
+        Send(new GetUserIdIGRequest { InternalUserId = "example-user-" + i }, r => "user id " + ((GetUserIdIGResponse)r).UserId);
+    new GameObject("XmlRpcUnitTests").AddComponent<XmlRpcUnitTests>();
+    EngineHost.Step();
 }

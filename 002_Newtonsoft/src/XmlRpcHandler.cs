@@ -159,13 +159,13 @@ public static class XmlRpcHandler
 			return false;
 		}
 		
-		XmlElement valueElement_1 = document.CreateElement("value");
-		parentElement.AppendChild(valueElement_1);
+		XmlElement scalarValueElement = document.CreateElement("value");
+		parentElement.AppendChild(scalarValueElement);
 		
 		XmlElement typeElement = document.CreateElement(attribType);
 		// InnerText escapes markup characters in string values when the document is written.
 		typeElement.InnerText = XmlRpcHandler.GetXmlRpcValue(attribute);
-		valueElement_1.AppendChild(typeElement);
+		scalarValueElement.AppendChild(typeElement);
 		return true;
 	}
 	
@@ -332,7 +332,7 @@ public static class XmlRpcHandler
 	public static void ParseMember(XmlNode memberNode, ref Dictionary<string, object> res)
 	{
 		string name = string.Empty;
-		object val =  null;;
+		object val = null;
 		for(int i = 0; i < memberNode.ChildNodes.Count; ++i)
 		{
 			if(memberNode.ChildNodes[i].Name == "name")

@@ -931,7 +931,7 @@ public class GetAchievementResponse : IXmlRpcResponse
 			{
 				// Any nonzero integer counts as arrived. For example, 2 gives true and 0 gives
 				// false. A value that is not a boxed int throws InvalidCastException.
-				IsArrived = ((int)dict["arrived"] == 0) ? false : true;
+				IsArrived = (int)dict["arrived"] != 0;
 			}
         }
 
@@ -1040,7 +1040,7 @@ public class GetGiftsResponse : IXmlRpcResponse
 				if (data.Contains("iswarned"))
 				{
 					// Any nonzero value counts as warned.
-					IsWarned = ((int)data["iswarned"] == 0) ? false : true;
+					IsWarned = (int)data["iswarned"] != 0;
 				}
 				DateTime date;
 				if (data.Contains("senddate"))
@@ -1244,10 +1244,9 @@ public class GetLastSentGiftsResponse : IXmlRpcResponse
 			var gifts = methodResponse[0] as IEnumerable<object>;
 			// This list is built once with ToList, so SentGifts does not rerun the query. Only
 			// entries that have both receiverid and gifttype are kept.
-			var newSentGifts = gifts.Select(x => x as IDictionary)
+			SentGifts = gifts.Select(x => x as IDictionary)
 						.Where(x => (x != null) && x.Contains("receiverid") && x.Contains("gifttype"))
 						.Select(x => new GiftInfo(x)).ToList();
-            SentGifts = newSentGifts;
         }
 
         /// <summary>

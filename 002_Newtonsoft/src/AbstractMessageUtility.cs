@@ -32,9 +32,7 @@ internal static class AbstractMessageUtility
             var decData = AesEncryptor.DecryptBytes(encData, "YOUR_SECRET_KEY");
             var uncompressedData = Utils.DecompressGzip(decData);
             var json = Encoding.Unicode.GetString(uncompressedData);
-            var m = JsonConvert.DeserializeObject(json, typeof(AbstractMessage), _settings) as AbstractMessage;
-
-            return m;
+            return JsonConvert.DeserializeObject(json, typeof(AbstractMessage), _settings) as AbstractMessage;
         }
         catch (CryptographicException e)
         {
@@ -48,9 +46,7 @@ internal static class AbstractMessageUtility
         string json = JsonConvert.SerializeObject(message, Newtonsoft.Json.Formatting.None, _settings);
         byte[] data = Encoding.Unicode.GetBytes(json);
         byte[] compressedData = Utils.CompressGzip(data);
-        byte[] encryptedData = AesEncryptor.EncryptBytes(compressedData, "YOUR_SECRET_KEY");
-
-        return encryptedData;
+        return AesEncryptor.EncryptBytes(compressedData, "YOUR_SECRET_KEY");
     }
 
     private static void JsonErrorHandler(

@@ -50,9 +50,7 @@ public class AdController2 : MonoBehaviour
 
 
 	public static bool ShowAd(AdBanner.AdBannerType bannerType, Action adClosedCallback = null) {
-		bool showed = Instance != null && Instance.InstanceShowAd(bannerType, adClosedCallback);
-
-		return showed;
+		return Instance != null && Instance.InstanceShowAd(bannerType, adClosedCallback);
 	}
 
 	public static void HideAd() {
@@ -78,9 +76,7 @@ public class AdController2 : MonoBehaviour
 		InstanceHideAd();
 		_currentAd = _adBanners[(int) bannerType];
 
-		bool showed = _currentAd.Show(adClosedCallback);
-
-		return showed;
+		return _currentAd.Show(adClosedCallback);
 	}
 	void InstanceHideAd() {
 		if (_currentAd == null || !_currentAd.IsShowing)

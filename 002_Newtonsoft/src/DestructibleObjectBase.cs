@@ -61,8 +61,7 @@ public abstract class DestructibleObjectBase : MonoBehaviour
         Collider2D hit = Physics2D.OverlapCircle(point, 0.3f, 1 << DestructibleObject.GroundLayer);
         if (hit != null)
         {
-            DestructibleObjectBase destructibleObject = hit.GetComponent<DestructibleObjectBase>();
-            return destructibleObject;
+            return hit.GetComponent<DestructibleObjectBase>();
         }
         return null;
     }

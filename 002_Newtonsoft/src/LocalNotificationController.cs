@@ -108,9 +108,7 @@ public class LocalNotificationController : MonoBehaviour
 
     private static ILocalNotification CreateNotification(NotificationType notificationType)
     {
-        var notification = new AndroidLocalNotification(notificationType);
-
-        return notification;
+        return new AndroidLocalNotification(notificationType);
     }
 
     public void RewindComebackNotifications()

@@ -195,7 +195,7 @@ public class MaterialHandler2 : MonoBehaviour
 			// changes stay off the shared asset. In edit mode sharedMaterial is used to avoid
 			// creating instances, so edits land on the asset itself. Either way only the
 			// renderer's first material is touched.
-			_material = (Application.isPlaying ? renderer.material : renderer.sharedMaterial);
+			_material = Application.isPlaying ? renderer.material : renderer.sharedMaterial;
 			InitMaterialParams();
 		}
 
@@ -245,8 +245,7 @@ public class MaterialHandler2 : MonoBehaviour
 			}
 			for (int i = 0; i < _allRenderers.Count; i++)
 			{
-				RendererInfo2 rendererInfo = _allRenderers[i];
-				rendererInfo.ShadePower = value;
+				_allRenderers[i].ShadePower = value;
 			}
 		}
 	}
@@ -261,8 +260,7 @@ public class MaterialHandler2 : MonoBehaviour
 			}
 			for (int i = 0; i < _allRenderers.Count; i++)
 			{
-				RendererInfo2 rendererInfo = _allRenderers[i];
-				rendererInfo.ShadeColor = value;
+				_allRenderers[i].ShadeColor = value;
 			}
 		}
 	}
@@ -277,8 +275,7 @@ public class MaterialHandler2 : MonoBehaviour
 			}
 			for (int i = 0; i < _allRenderers.Count; i++)
 			{
-				RendererInfo2 rendererInfo = _allRenderers[i];
-				rendererInfo.RimColor = value;
+				_allRenderers[i].RimColor = value;
 			}
 		}
 	}
@@ -293,8 +290,7 @@ public class MaterialHandler2 : MonoBehaviour
 			}
 			for (int i = 0; i < _allRenderers.Count; i++)
 			{
-				RendererInfo2 rendererInfo = _allRenderers[i];
-				rendererInfo.RimPower = value;
+				_allRenderers[i].RimPower = value;
 			}
 		}
 	}
@@ -309,8 +305,7 @@ public class MaterialHandler2 : MonoBehaviour
 			}
 			for (int i = 0; i < _allRenderers.Count; i++)
 			{
-				RendererInfo2 rendererInfo = _allRenderers[i];
-				rendererInfo.MaterialColor = value;
+				_allRenderers[i].MaterialColor = value;
 			}
 		}
 	}
@@ -325,8 +320,7 @@ public class MaterialHandler2 : MonoBehaviour
 			}
 			for (int i = 0; i < _allRenderers.Count; i++)
 			{
-				RendererInfo2 rendererInfo = _allRenderers[i];
-				rendererInfo.Lumination = value;
+				_allRenderers[i].Lumination = value;
 			}
 		}
 	}
@@ -341,8 +335,7 @@ public class MaterialHandler2 : MonoBehaviour
 			}
 			for (int i = 0; i < _allRenderers.Count; i++)
 			{
-				RendererInfo2 rendererInfo = _allRenderers[i];
-				rendererInfo.FillColorPower = value;
+				_allRenderers[i].FillColorPower = value;
 			}
 		}
 	}
@@ -357,8 +350,7 @@ public class MaterialHandler2 : MonoBehaviour
 			}
 			for (int i = 0; i < _allRenderers.Count; i++)
 			{
-				RendererInfo2 rendererInfo = _allRenderers[i];
-				rendererInfo.FillColor = value;
+				_allRenderers[i].FillColor = value;
 			}
 		}
 	}
@@ -373,8 +365,7 @@ public class MaterialHandler2 : MonoBehaviour
 			}
 			for (int i = 0; i < _allRenderers.Count; i++)
 			{
-				RendererInfo2 rendererInfo = _allRenderers[i];
-				rendererInfo.DissolvePower = value;
+				_allRenderers[i].DissolvePower = value;
 			}
 		}
 	}
@@ -389,7 +380,7 @@ public class MaterialHandler2 : MonoBehaviour
 
 	public virtual void CollectAllRenderers()
 	{
-		_allRenderers = (from x in base.transform.FindAllComponents<Renderer, ParticleSystem>()
+		_allRenderers = (from x in transform.FindAllComponents<Renderer, ParticleSystem>()
 		select new RendererInfo2(x)).ToList();
 	}
 

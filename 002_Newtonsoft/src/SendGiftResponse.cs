@@ -32,8 +32,7 @@ public class SendGiftResponse : IXmlRpcResponse
             return;
         }
 		// On success Error is never assigned and stays null.
-		bool ok = (bool)list[0];
-		if (ok == false)
+		if (!(bool)list[0])
         {
 			Error = "Cannot send gift";
 		}

@@ -34,8 +34,7 @@ public class SetSkillsResponse : IXmlRpcResponse
             return;
         }
 		// Cast without a type check, so a non-bool reply throws; on success Error stays null.
-		bool ok = (bool)list[0];
-		if (ok == false)
+		if (!(bool)list[0])
         {
 			Error = "User not found";
 		}

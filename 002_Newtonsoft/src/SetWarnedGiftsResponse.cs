@@ -31,8 +31,7 @@ public class SetWarnedGiftsResponse : IXmlRpcResponse
             return;
         }
 		// On success Error is never assigned and stays null.
-		bool ok = (bool)list[0];
-		if (ok == false)
+		if (!(bool)list[0])
         {
 			Error = "Cannot update gifts.";
 		}

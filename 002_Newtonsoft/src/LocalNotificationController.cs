@@ -11,7 +11,7 @@ public class LocalNotificationController : MonoBehaviour
 
     public bool IsInited { get; private set; }
 
-    private readonly Dictionary<NotificationType, NotofocationProfile> _notifocationProfiles = new Dictionary<NotificationType, NotofocationProfile>();
+    private readonly Dictionary<NotificationType, NotofocationProfile> _notificationProfiles = new Dictionary<NotificationType, NotofocationProfile>();
     private readonly Dictionary<NotificationType, ILocalNotification> _notifications = new Dictionary<NotificationType, ILocalNotification>();
 
 
@@ -46,12 +46,12 @@ public class LocalNotificationController : MonoBehaviour
         foreach (var profile in profiles)
         {
             // If two profiles share a type, the one loaded later replaces the earlier one.
-            _notifocationProfiles[profile.NotificationType] = profile;
+            _notificationProfiles[profile.NotificationType] = profile;
         }
 
-        var queue = Enum.GetValues(typeof (NotificationType)).Cast<NotificationType>();
+        var notificationTypes = Enum.GetValues(typeof (NotificationType)).Cast<NotificationType>();
 
-        foreach (var notificationType in queue)
+        foreach (var notificationType in notificationTypes)
         {
             var notification = CreateNotification(notificationType);
 
@@ -126,7 +126,7 @@ public class LocalNotificationController : MonoBehaviour
         // Cancel happens even without a profile, so a type whose profile was removed stops firing.
         CancelNotification(notificationType);
 
-        if (!_notifocationProfiles.ContainsKey(notificationType))
+        if (!_notificationProfiles.ContainsKey(notificationType))
         {
             return;
         }
@@ -139,7 +139,7 @@ public class LocalNotificationController : MonoBehaviour
             return;
         }
 
-        var profile = _notifocationProfiles[notificationType];
+        var profile = _notificationProfiles[notificationType];
         notification.Message = Localization.Get(profile.MessageKey);
         notification.Title = Localization.Get(profile.TitleKey);
         

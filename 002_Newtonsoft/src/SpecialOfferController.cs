@@ -82,21 +82,21 @@ public class SpecialOfferController : MonoBehaviour
 				normalLevelsOpenned++;
 		}
 
-		List<MainPackShopItem> ok = new List<MainPackShopItem>();
+		List<MainPackShopItem> validOffers = new List<MainPackShopItem>();
 		foreach (MainPackShopItem item in _packItems) {
 			// Both bounds are inclusive.
 			if (normalLevelsOpenned >= item.MinLevel && normalLevelsOpenned <= item.MaxLevel)
-				ok.Add(item);
+				validOffers.Add(item);
 		}
 
-		if (ok.Count == 0) {
+		if (validOffers.Count == 0) {
 			Debug.LogWarning("No valid offers found");
 			return null;
 		}
 
 		_isDialogShown = true;
 		SpecialOffersDialog dialog = NGUITools.AddChild(parent, _dialogPrefab).GetComponent<SpecialOffersDialog>();
-		dialog.TargetItem = ok[UnityEngine.Random.Range(0, ok.Count)];
+		dialog.TargetItem = validOffers[UnityEngine.Random.Range(0, validOffers.Count)];
 		return dialog;
 	}
 	

@@ -4,7 +4,7 @@ using UnityEngine;
 public class WeakReference<T> where T : class {
 	private readonly Func<T> _creationFunc;
 
-	private WeakReference _ref = new WeakReference((object)null);
+	private WeakReference _ref = new WeakReference(null);
 
 	public WeakReference(Func<T> creationFunc) {
 		_creationFunc = creationFunc;
@@ -18,12 +18,12 @@ public class WeakReference<T> where T : class {
 			if (target == null || target as UnityEngine.Object == null) {
 				T created = _creationFunc();
 				if (created == null) {
-					UnityEngine.Debug.LogError((object)("WeakReference<" + typeof(T).Name + ">: target == null"));
+					UnityEngine.Debug.LogError("WeakReference<" + typeof(T).Name + ">: target == null");
 				}
 
 				// A failed load is still stored and registered, so the next access retries the
 				// load.
-				_ref = new WeakReference((object)created);
+				_ref = new WeakReference(created);
 				WeakReferenceManager.Register((object)created);
 				return created;
 			}

@@ -19,20 +19,20 @@ namespace FatalFightUniversalLib
         {
             if (string.IsNullOrEmpty(salt)) return null;
 
-            RijndaelManaged out_aesAlg;
-            if (_aesAlgs.TryGetValue(salt, out out_aesAlg) == false)
+            RijndaelManaged aesAlg;
+            if (!_aesAlgs.TryGetValue(salt, out aesAlg))
             {
                 var saltBytes = Encoding.ASCII.GetBytes(salt);
                 var rfc2898 = new Rfc2898DeriveBytes(InputKey, saltBytes);
 
                 var rfc2898Key = rfc2898.GetBytes(32);
                 var rfc2898Vector = rfc2898.GetBytes(16);
-                _aesAlgs[salt] = out_aesAlg = new RijndaelManaged();
-                out_aesAlg.Key = rfc2898Key;
-                out_aesAlg.IV = rfc2898Vector;
+                _aesAlgs[salt] = aesAlg = new RijndaelManaged();
+                aesAlg.Key = rfc2898Key;
+                aesAlg.IV = rfc2898Vector;
             }
 
-            return out_aesAlg;
+            return aesAlg;
         }
 
         public static string Encrypt(string text, string salt)
@@ -90,10 +90,9 @@ namespace FatalFightUniversalLib
             using (var ms1 = new MemoryStream(fullCipher))
             using (var decryptionStream = new CryptoStream(
                     ms1, decryptor, CryptoStreamMode.Read))
-            using (var sw = new StreamReader(decryptionStream))
+            using (var sr = new StreamReader(decryptionStream))
             {
-                var plainText = sw.ReadToEnd();
-                return plainText;
+                return sr.ReadToEnd();
             }
         }
 

@@ -167,11 +167,11 @@ namespace UniversalLib
             return encoding.GetString(data, 0, data.Length);
         }
 
-        static byte[] GetKey(byte[] key, byte[] key2)
+        static byte[] GetKey(byte[] key, byte[] salt)
         {
             for (var i = 0; i < key.Length; i++)
             {
-                key[i] = (byte)(key[i] ^ key2[i % key2.Length]);
+                key[i] = (byte)(key[i] ^ salt[i % salt.Length]);
             }
 
             return key;
